@@ -117,7 +117,7 @@ public class GameManager : Singleton<GameManager> {
 		
 		if((int)Singleton<IngameManager>.GetInstance().myInput == (int) INPUT_TYPE.TOUCH){
 			if(Social.localUser.authenticated){
-				Social.ReportScore(Singleton<GameManager>.GetInstance().mI_HighScoreNormalMode, "YOUR_TOUCH_LEADERBOARD_ID", (success) => {
+				Social.ReportScore(Singleton<GameManager>.GetInstance().mI_HighScoreEasyMode, "YOUR_TOUCH_LEADERBOARD_ID", (success) => {
 					if( success){
 						Debug.Log("Update Score Success");
 					}else{
@@ -128,7 +128,7 @@ public class GameManager : Singleton<GameManager> {
 			
 		}else{
 			if(Social.localUser.authenticated){
-				Social.ReportScore(Singleton<GameManager>.GetInstance().mI_HighScoreEasyMode, "YOUR_SENSOR_LEADERBOARD_ID", (success) => {
+				Social.ReportScore(Singleton<GameManager>.GetInstance().mI_HighScoreNormalMode, "YOUR_SENSOR_LEADERBOARD_ID", (success) => {
 					if( success){
 						Debug.Log("Update Score Success");
 					}else{
@@ -388,9 +388,9 @@ public class GameManager : Singleton<GameManager> {
 			Social.localUser.Authenticate (AuthenticateCB);
 		}else{
 			postScoreW = false;
-			string SCoreID = IOS_TouchLeaderboardID;
+			string SCoreID = IOS_SensorLeaderboardID;
 			if((int)Singleton<IngameManager>.GetInstance().myInput == (int) INPUT_TYPE.TOUCH){
-				SCoreID = IOS_SensorLeaderboardID;
+				SCoreID = IOS_TouchLeaderboardID;
 			}
 			Social.ReportScore (score, SCoreID, ScoreCB);
 		}
@@ -412,9 +412,9 @@ public class GameManager : Singleton<GameManager> {
 			Social.localUser.Authenticate (AuthenticateCB);
 		}else{
 			getScoreW = false;
-			string SCoreID = IOS_TouchLeaderboardID;
+			string SCoreID = IOS_SensorLeaderboardID;
 			if((int)Singleton<IngameManager>.GetInstance().myInput == (int) INPUT_TYPE.TOUCH){
-				SCoreID = IOS_SensorLeaderboardID;
+				SCoreID = IOS_TouchLeaderboardID;
 			}
 			
 			

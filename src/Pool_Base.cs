@@ -25,7 +25,7 @@ public class Pool_Base<T> {
 	/// </summary>
 	protected void CreatePoolBase(int Amount = 0)
 	{
-		if(m_iAmountInstances < 0)
+		if(Amount < 0)
 			throw new UnityException("Pool size invalid");
 			
 		_spawned = new List<T>();

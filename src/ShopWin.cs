@@ -38,12 +38,8 @@ public class ShopWin : WindowBase
         base.OnEnter();
         mC_ActiveScroll = SphereInputScroll;
 
-        // The helper is only defaulted when it is null, so reopening the shop keeps the ramp
-        // helper if it was last active, while the scroll always resets to spheres.
-        if(mC_ActiveHelper == null)
-        {
-            mC_ActiveHelper = Sphere_Helper;
-        }
+        // The scroll and its helper both reset to spheres, whichever was last active.
+        mC_ActiveHelper = Sphere_Helper;
 
         
 

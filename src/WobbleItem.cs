@@ -53,9 +53,9 @@ public class WobbleItem : MonoBehaviour
 
 			helpValue = Math2D.Map(helpValue, 0f, 480, 1f, 0f);
 
-			// This overwrites the zero scale set above, so past 480 the map gives a negative scale
-			// instead of hiding the item.
-			s =  Vector3.one * helpValue;
+			// Past 480 the map turns negative, so the zero scale set above stays.
+			if(helpValue >= 0)
+				s =  Vector3.one * helpValue;
 
 			transform.localScale = s;
 				
