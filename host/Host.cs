@@ -194,6 +194,10 @@ public static class Host
 					screen.Append("  " + sprite.name + " [" + (sprite.sprite2D == null ? "" : sprite.sprite2D.name));
 					screen.Append((sprite.color == Color.gray ? " gray" : "") + (sprite.transform.localScale != Vector3.one ? string.Format(CultureInfo.InvariantCulture, " x{0:0.00}", sprite.transform.localScale.x) : "") + "]");
 				}
+				if(part is TweenPosition)
+				{
+					screen.Append("  " + part.name + string.Format(CultureInfo.InvariantCulture, " at ({0:0}, {1:0})", part.transform.localPosition.x, part.transform.localPosition.y));
+				}
 				if(level != null)
 				{
 					screen.Append(level.transform.GetChild(1).gameObject.activeSelf ? " open" : " locked");
