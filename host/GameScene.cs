@@ -27,7 +27,7 @@ public static class GameScene
 
 		GameManager manager = Child(root, "GameManager").AddComponent<GameManager>();
 		manager.GAV3 = manager.gameObject.AddComponent<GoogleAnalyticsV3>();
-		manager._gameCenter = manager.gameObject.AddComponent<GameCenter>();
+		manager._gameCenter = Child(root, "GameCenter").AddComponent<GameCenter>();
 		manager.IOS_TouchLeaderboardID = "EASY";
 		manager.IOS_SensorLeaderboardID = "NORMAL";
 

@@ -116,6 +116,10 @@ public static class Host
 			object value;
 			return Enum.TryParse(type, word, out value) ? value : null;
 		}
+		if(type == typeof(string))
+		{
+			return word;
+		}
 		if(typeof(Component).IsAssignableFrom(type))
 		{
 			GameObject go = FindActive(word);

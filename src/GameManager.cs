@@ -26,7 +26,7 @@ public class GameManager : Singleton<GameManager> {
 
 	public bool Audio = true;
 	private string ballKey = "normal";
-	private string rampKey = "wood";
+	private string rampKey = "ramp_wood";
 
 	private int tScore;
 	private bool postScoreW;

@@ -58,6 +58,8 @@ public class ShopWin : WindowBase
 
     public void Back()
     {
+        // Back always leads to the main menu, so a flag left by LoseWindow.OpenStore is cleared.
+        WindowManager.GetInstance().OpenFromGame = false;
         WindowManager.GetInstance().HideWindow(myWindowType);
         WindowManager.GetInstance().ShowWindow(WINDOWSTYPES.MAIN);
     }
@@ -105,6 +107,7 @@ public class ShopWin : WindowBase
                 IngameManager.mI_Money -= mC_CurrentItem.mI_UnlockPrice;
 
                 GameManager.GetInstance().UnlockItem(mC_CurrentItem.mS_Key);
+                GameManager.GetInstance().SaveData();
 
                 Debug.Log(string.Format("Item Assigned ->{0}\nItem Type ->{1}",
                     mC_CurrentItem.mS_Key,

@@ -40,7 +40,7 @@ public abstract class GameTest : IDisposable
 		Logs.Add(condition);
 	}
 
-	public virtual void Dispose()
+	public void Dispose()
 	{
 		Application.logMessageReceived -= Collect;
 		EngineLoop.Reset();
@@ -81,7 +81,7 @@ public abstract class GameTest : IDisposable
 
 	protected static string Text(string window, string label)
 	{
-		return Host.FindActive(window).transform.GetComponentsInChildren<UILabel>().First(l => l.name == label).text;
+		return Host.FindActive(window).GetComponentsInChildren<UILabel>().First(l => l.name == label).text;
 	}
 
 	protected static long Best(string board)

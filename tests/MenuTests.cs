@@ -15,7 +15,7 @@ public class MenuTests : GameTest
 		Assert.True(Shown(WINDOWSTYPES.MAIN));
 		Assert.Equal("sound_on_button", Get<MainWindow>("MainWindow").SettingsButton.sprite2D.name);
 		AudioSource music = Sources()[0];
-		Assert.True(music.isPlaying);
+		Assert.True(music.isPlaying && music.loop);
 		Assert.Equal("theme", music.clip.name);
 		Assert.Equal(0.4f, music.volume, 3);
 		Assert.Equal(0.85f, Sources()[1].volume, 3);
@@ -51,6 +51,9 @@ public class MenuTests : GameTest
 		Assert.True(Game.IsItemUnlocked("ramp_wood"));
 		Assert.False(Game.IsItemUnlocked("ice"));
 		Assert.Equal("normal", Ingame.player.myRenderer.sprite.name);
+		Tap("tap MainWindow OpenStore");
+		Assert.Equal(Color.white, Get<UI2DSprite>("Item_ramp_wood").color);
+		Assert.Equal(Color.gray, Get<UI2DSprite>("Item_ramp_dirt").color);
 		Game.UnlockItem("nothing");
 		Assert.Contains("Key (nothing) isnt in the dictionary", Logs);
 		Assert.False(Game.IsItemUnlocked("nothing"));

@@ -483,7 +483,7 @@ namespace UnityEngine
 		}
 
 		// Setting parent keeps the local values; SetParent(p) keeps the world ones.
-		public Transform parent { get { return mT_Parent; } set { SetParent(value, false); } }
+		public Transform parent { get { return mT_Parent; } set { SetParent(value, true); } }
 
 		public void SetParent(Transform p)
 		{
