@@ -31,7 +31,7 @@ public static class GameScene
 		manager.IOS_TouchLeaderboardID = "EASY";
 		manager.IOS_SensorLeaderboardID = "NORMAL";
 
-		GameObject cameraGO = Child(root, "Main Camera", 0f, 4f);
+		GameObject cameraGO = Child(root, "Main Camera");
 		cameraGO.tag = "MainCamera";
 		cameraGO.transform.position = new Vector3(0f, 4f, -10f);
 		Camera camera = cameraGO.AddComponent<Camera>();

@@ -168,12 +168,6 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { Set(key, "s:" + value); }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
-		public static void DeleteAll()
-		{
-			Values.Clear();
-			Save();
-		}
-
 		public static void Save()
 		{
 			string json = JsonSerializer.Serialize(Values);

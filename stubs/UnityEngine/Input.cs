@@ -35,7 +35,6 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get; set; }
 		public static Vector3 acceleration { get; set; }
 		public static Gyroscope gyro { get { return sm_Gyro; } }
-		public static int touchCount { get { return sm_Touches.Length; } }
 
 		// The host sets a frame's touches before running it. After the frame a finger stays down:
 		// Began and Moved become Stationary with no delta, Ended and Canceled are lifted.

@@ -26,7 +26,6 @@ namespace UnityEngine
 		public void CancelInvoke(string methodName) { EngineLoop.CancelInvokes(this, methodName); }
 		public bool IsInvoking(string methodName) { return EngineLoop.sm_Invokes.Exists(e => !e.cancelled && ReferenceEquals(e.owner, this) && e.name == methodName); }
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine); }
-		public void StopAllCoroutines() { EngineLoop.StopCoroutines(this); }
 		public static void print(object message) { Debug.Log(message); }
 
 		public Coroutine StartCoroutine(string methodName)
@@ -105,7 +104,6 @@ namespace UnityEngine
 		internal static double sm_Time;
 		static int sm_Frame;
 
-		public static int FrameCount { get { return sm_Frame; } }
 
 		public static void RunFrames(int count)
 		{

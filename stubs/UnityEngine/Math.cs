@@ -201,7 +201,6 @@ namespace UnityEngine
 
 		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
 		public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
 
 		public static bool operator ==(Color p, Color q)
@@ -244,7 +243,6 @@ namespace UnityEngine
 			this.size = size;
 		}
 
-		public Vector3 extents { get { return size * 0.5f; } }
 	}
 
 	public static class Mathf
@@ -256,7 +254,6 @@ namespace UnityEngine
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Min(float a, float b) { return a < b ? a : b; }
-		public static float Max(float a, float b) { return a > b ? a : b; }
 	}
 
 	public static class Random

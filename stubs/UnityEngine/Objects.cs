@@ -345,12 +345,6 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		public T GetComponentInChildren<T>(bool includeInactive = false)
-		{
-			T[] all = GetComponentsInChildren<T>(includeInactive);
-			return all.Length > 0 ? all[0] : default(T);
-		}
-
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			List<T> found = new List<T>();
@@ -389,7 +383,6 @@ namespace UnityEngine
 		public T GetComponent<T>() { return mGO_Owner.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return mGO_Owner.GetComponent(type); }
 		public T[] GetComponents<T>() { return mGO_Owner.GetComponents<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive = false) { return mGO_Owner.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return mGO_Owner.GetComponentsInChildren<T>(includeInactive); }
 	}
 
@@ -435,7 +428,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 localPosition { get { return mV_LocalPosition; } set { mV_LocalPosition = value; } }
-		public Quaternion localRotation { get { return mQ_LocalRotation; } set { mQ_LocalRotation = value; } }
 		public Vector3 localScale { get { return mV_LocalScale; } set { mV_LocalScale = value; } }
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return mQ_LocalRotation.eulerAngles; } set { mQ_LocalRotation = Quaternion.Euler(value); } }
