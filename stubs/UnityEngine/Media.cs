@@ -78,7 +78,6 @@ namespace UnityEngine
 		public Vector3[] vertices = new Vector3[0];
 		public int[] triangles = new int[0];
 		public Vector3[] normals = new Vector3[0];
-		internal bool mB_Dynamic;
 
 		public void Clear()
 		{
@@ -87,7 +86,7 @@ namespace UnityEngine
 			normals = new Vector3[0];
 		}
 
-		public void MarkDynamic() { mB_Dynamic = true; }
+		public void MarkDynamic() { }
 	}
 
 	public class MeshFilter : Component
@@ -290,30 +289,42 @@ namespace UnityEngine
 	}
 
 	// Reads the folder "Resources" beside the program; a path has no extension. Text files give a
-	// TextAsset, PNG images a Sprite, WAV files an AudioClip; each file is read once.
+	// TextAsset, PNG images a Sprite, WAV files an AudioClip; each file is read, and each path looked
+	// up, once.
 	public static class Resources
 	{
 		static readonly Dictionary<string, Object> sm_Cache = new Dictionary<string, Object>();
+		static readonly Dictionary<string, Object> sm_Paths = new Dictionary<string, Object>();
 
 		static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
-		internal static void ClearCache() { sm_Cache.Clear(); }
+		internal static void ClearCache()
+		{
+			sm_Cache.Clear();
+			sm_Paths.Clear();
+		}
 
 		public static Object Load(string path)
 		{
+			Object asset;
+			if (sm_Paths.TryGetValue(path, out asset))
+			{
+				return asset;
+			}
 			string full = Path.Combine(Root, path);
 			string folder = Path.GetDirectoryName(full);
 			if (Directory.Exists(folder))
 			{
 				foreach (string file in Directory.GetFiles(folder))
 				{
-					Object asset = Path.GetFileNameWithoutExtension(file) == Path.GetFileName(full) ? LoadFile(file) : null;
+					asset = Path.GetFileNameWithoutExtension(file) == Path.GetFileName(full) ? LoadFile(file) : null;
 					if (asset != null)
 					{
-						return asset;
+						break;
 					}
 				}
 			}
-			return null;
+			sm_Paths[path] = asset;
+			return asset;
 		}
 
 		public static T Load<T>(string path) where T : Object
