@@ -163,8 +163,9 @@ public class LoseWindow : WindowBase {
 
 		Application.CaptureScreenshot("loseTexture.png");
 
-		// A new full-screen texture on every capture. At 4 bytes per pixel, 1080×1920 is about 8.3
-		// MB.
+		// A new full-screen texture on every capture, so the last one is released first. At 4 bytes
+		// per pixel, 1080×1920 is about 8.3 MB.
+		Destroy(Singleton<IngameManager>.GetInstance().loseTexture);
 		Singleton<IngameManager>.GetInstance().loseTexture = new Texture2D(Screen.width, Screen.height);
 		Singleton<IngameManager>.GetInstance().loseTexture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
 		Singleton<IngameManager>.GetInstance().loseTexture.Apply();
@@ -203,7 +204,7 @@ public class LoseWindow : WindowBase {
 	public void Retry()
 	{
 		Singleton<IngameManager>.GetInstance().Initialize();
-		UpdateScoreToServices(true);
+		UpdateScoreToServices(IsHighScore);
 		Close();
 
 		if (Singleton<IngameManager>.GetInstance().myInput == INPUT_TYPE.SENSOR)

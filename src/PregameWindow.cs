@@ -142,9 +142,9 @@ public class PregameWindow : WindowBase {
 		GameWindow.Levelpoint = points;
 		GameWindow.levelid = levelid;
 		Singleton<IngameManager>.GetInstance ().myInput = INPUT_TYPE.TOUCH;
-		// If parsing fails, TValue becomes 0. Parsing follows the device culture, so "1.5" can
-		// fail where a comma is the decimal mark.
-		float.TryParse (value, out TValue);
+		// If parsing fails, TValue becomes 0. The value is written with a dot whatever the
+		// device culture.
+		float.TryParse (value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out TValue);
 		print (TValue);
 	}
 
@@ -155,7 +155,7 @@ public class PregameWindow : WindowBase {
 		GameWindow.levelid = levelId;
 		Singleton<IngameManager>.GetInstance ().myInput = INPUT_TYPE.SENSOR;
 		// Same parsing rules as the touch case; a failed parse leaves AValue at 0.
-		float.TryParse (Value, out AValue);
+		float.TryParse (Value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out AValue);
 
 	}
 

@@ -37,8 +37,10 @@ public class ShopWin : WindowBase
     {
         base.OnEnter();
         mC_ActiveScroll = SphereInputScroll;
+        mC_ActiveScroll.enabled = true;
+        RampInputScroll.enabled = false;
 
-        // The scroll and its helper both reset to spheres, whichever was last active.
+        // The scroll, its input and its helper all reset to spheres, whichever was last active.
         mC_ActiveHelper = Sphere_Helper;
 
         
@@ -113,8 +115,9 @@ public class ShopWin : WindowBase
                     mC_CurrentItem.mS_Key,
                     mC_CurrentItem.myType.ToString()));
 
-                // The price is zeroed here but mB_IsEnabled stays false, so pressing again runs
-                // the unlock branch once more with cost 0.
+                // Enabled from now on, so pressing again assigns the item instead of unlocking it.
+                mC_CurrentItem.mB_IsEnabled = true;
+                mC_CurrentItem.mySprite.color = Color.white;
                 mC_CurrentItem.mI_UnlockPrice = 0;
 
                 mLabel_PriceLabel.text = "0";

@@ -28,9 +28,8 @@ public class TXTLoader : MonoBehaviour {
             path += "/Assets/" + subpath + "/" + file + ".txt";
         }
 
-        // GetFiles expects a directory, so this path must name a folder even though it ends in
-        // .txt.
-        files = System.IO.Directory.GetFiles(path);
+        // Looks for the named file in its folder: its path, or none when it is missing.
+        files = System.IO.Directory.GetFiles(Path.GetDirectoryName(path), Path.GetFileName(path));
 
         return files;
     }

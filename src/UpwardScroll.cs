@@ -85,6 +85,7 @@ public class UpwardScroll : MonoBehaviour
             case UserAction.UA_TOUCHED:
 
                 TouchBeganPos = InputPosition;
+                TouchDragPos = InputPosition;
 
                 break;
 

@@ -42,7 +42,7 @@ public class WobbleInput : MonoBehaviour {
 		TouchAgentZones.x = VP.x;
 		
 		VP = Camera.main.ViewportToScreenPoint( new Vector3( TouchAgentsOffsets.y, 0 ) );
-		TouchAgentZones.y = VP.y;
+		TouchAgentZones.y = VP.x;
 
 		// The object starts inactive, so no input is read until something enables it.
 		gameObject.SetActive( false );

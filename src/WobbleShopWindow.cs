@@ -253,6 +253,7 @@ public class WobbleShopWindow : WindowBase
 				ramp.myPriceGO.SetActive(false);
 				ramp.mySprite.color = Color.white;
 				ramp.mL_Price.text ="FREE";
+				ramp.canPick = true;
 
                 Sprite ramp_spr = ramp.gameObject.GetComponent<UI2DSprite>().sprite2D;
                 IngameManager.GetInstance().enemy.ChangeSprite(ramp_spr);

@@ -98,6 +98,12 @@ public class LoseTests : GameTest
 		Exception e = Record.Exception(() => Get<LoseWindow>("LoseWindow").iosShare());
 		Assert.True(e is DllNotFoundException || e is EntryPointNotFoundException, e?.ToString());
 		Assert.True(File.Exists(Path.Combine(Folder, "loseTexture.png")));
+		Texture2D first = Ingame.loseTexture;
+		Tap("tap LoseWindow Retry");
+		Lose();
+		EngineLoop.RunSeconds(0.5f);
+		Assert.True(first == null);
+		Assert.False(Ingame.loseTexture == null);
 	}
 
 	[Fact]

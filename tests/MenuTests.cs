@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -97,10 +98,23 @@ public class MenuTests : GameTest
 		Tap("tap TouchLevel2 OnclickEvent");
 		Assert.True(Shown(WINDOWSTYPES.LEVELTOUCH));
 		Assert.False(Shown(WINDOWSTYPES.TOUCH));
-		Tap("tap TouchLevel1 OnclickEvent");
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
+		try
+		{
+			Tap("tap TouchLevel1 OnclickEvent");
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 		Assert.True(Shown(WINDOWSTYPES.TOUCH));
 		Assert.False(Shown(WINDOWSTYPES.LEVELTOUCH));
 		Assert.Equal(10, GameWindow.Levelpoint);
+		Assert.Equal(1f, PregameWindow.TValue);
 		Tap("tap TouchPanel UseTouchInput");
 		Assert.True(Shown(WINDOWSTYPES.GAME));
 		Assert.True(Ingame.isPlaying);

@@ -85,6 +85,7 @@ public class PartsTests : GameTest
 			string file = Path.Combine(Directory.GetCurrentDirectory(), "Assets", "Resources", "level.txt");
 			Assert.Equal("abc", File.ReadAllText(file).Trim());
 			Assert.Equal(new[] { file }, TXTLoader.LoadTXT("Resources"));
+			Assert.Equal(new[] { file }, TXTLoader.LoadTXT("Resources", "level"));
 		}
 		finally
 		{

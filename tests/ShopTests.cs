@@ -47,6 +47,10 @@ public class ShopTests : GameTest
 		Assert.Equal("ramp_wood", Ingame.enemy.myRenderer.sprite.name);
 		Assert.Equal(Color.gray, Tint("Item_ramp_dirt"));
 		Assert.Contains("\"Ramp\":\"ramp_wood\"", PlayerPrefs.GetString("gData"));
+		IngameManager.mI_Money = 100;
+		Tap("tap Item_ramp_dirt Pick");
+		Assert.Equal(100, IngameManager.mI_Money);
+		Assert.Equal("ramp_dirt", Ingame.enemy.myRenderer.sprite.name);
 		Tap("tap ShopWindow Close");
 		Assert.True(Shown(WINDOWSTYPES.MAIN));
 		Assert.False(Shown(WINDOWSTYPES.SHOP));
@@ -112,11 +116,14 @@ public class ShopTests : GameTest
 		Assert.Equal("ramp_wood", Text("ShopWindow", "ItemName"));
 		Assert.Equal("Pick", Text("ShopWindow", "Button"));
 		Tap("drag 540 900 540 1200");
+		Assert.Equal(300f, Host.FindActive("Strips").transform.localPosition.y, 3);
 		Tap("wait 0.4");
 		Assert.Equal(300f, Host.FindActive("Strips").transform.localPosition.y, 3);
 		Tap("tap ShopWindow Back");
 		Assert.True(Shown(WINDOWSTYPES.MAIN));
 		Tap("tap MainWindow OpenStore");
 		Assert.Same(shop.Sphere_Helper, shop.mC_ActiveHelper);
+		Assert.True(shop.SphereInputScroll.enabled);
+		Assert.False(shop.RampInputScroll.enabled);
 	}
 }
