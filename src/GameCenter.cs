@@ -26,7 +26,7 @@ public class GameCenter : Singleton<GameCenter>
 
 		if (Social.localUser.authenticated) {
 
-			long finalScore = (long )(IngameManager.mI_Score );
+			long finalScore = IngameManager.mI_Score;
 
 			Debug.Log(string.Format("Posting score {0} to Leaderboard {1}", finalScore.ToString(), leaderboardID));
 

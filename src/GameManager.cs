@@ -106,7 +106,7 @@ public class GameManager : Singleton<GameManager> {
 	
 	public void ShowLeaderboard(){
 		
-		if((int)Singleton<IngameManager>.GetInstance().myInput == (int) INPUT_TYPE.TOUCH){
+		if(Singleton<IngameManager>.GetInstance().myInput == INPUT_TYPE.TOUCH){
 			((PlayGamesPlatform)Social.Active).ShowLeaderboardUI("YOUR_TOUCH_LEADERBOARD_ID");
 		}else{
 			((PlayGamesPlatform)Social.Active).ShowLeaderboardUI("YOUR_SENSOR_LEADERBOARD_ID");
@@ -115,7 +115,7 @@ public class GameManager : Singleton<GameManager> {
 	
 	public void UpdateScoreToServices(bool HighScore){ 
 		
-		if((int)Singleton<IngameManager>.GetInstance().myInput == (int) INPUT_TYPE.TOUCH){
+		if(Singleton<IngameManager>.GetInstance().myInput == INPUT_TYPE.TOUCH){
 			if(Social.localUser.authenticated){
 				Social.ReportScore(Singleton<GameManager>.GetInstance().mI_HighScoreEasyMode, "YOUR_TOUCH_LEADERBOARD_ID", (success) => {
 					if( success){
@@ -389,7 +389,7 @@ public class GameManager : Singleton<GameManager> {
 		}else{
 			postScoreW = false;
 			string SCoreID = IOS_SensorLeaderboardID;
-			if((int)Singleton<IngameManager>.GetInstance().myInput == (int) INPUT_TYPE.TOUCH){
+			if(Singleton<IngameManager>.GetInstance().myInput == INPUT_TYPE.TOUCH){
 				SCoreID = IOS_TouchLeaderboardID;
 			}
 			Social.ReportScore (score, SCoreID, ScoreCB);
@@ -413,7 +413,7 @@ public class GameManager : Singleton<GameManager> {
 		}else{
 			getScoreW = false;
 			string SCoreID = IOS_SensorLeaderboardID;
-			if((int)Singleton<IngameManager>.GetInstance().myInput == (int) INPUT_TYPE.TOUCH){
+			if(Singleton<IngameManager>.GetInstance().myInput == INPUT_TYPE.TOUCH){
 				SCoreID = IOS_TouchLeaderboardID;
 			}
 			

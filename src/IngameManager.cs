@@ -51,7 +51,7 @@ public class IngameManager : Singleton<IngameManager> {
 	
 	void Awake() {
 		
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		
 
 		// Spawn points sit 10% above the top edge at 35% and 65% of the width.

@@ -69,7 +69,7 @@ public class Prefab_Pool : Pool_Base<GameObject> {
 	
 	protected override GameObject CreateInstance ()
 	{
-		var go = ((GameObject)GameObject.Instantiate(prefab));
+		var go = GameObject.Instantiate(prefab);
 		go.SetActive(false);
 		go.transform.parent = parent.transform;
 		// The suffix is the number of clones made so far, so names count up from 0 in creation
