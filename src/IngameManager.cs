@@ -76,7 +76,7 @@ public class IngameManager : Singleton<IngameManager> {
 	/// </summary>
 	public void SetForce(float angle){
 		
-		float rad = 0.01745329f * angle;
+		float rad = Mathf.Deg2Rad * angle;
 		
 		float mass = player.mF_Mass * 9.81f;
 		float par = mass * Mathf.Sin(rad);
