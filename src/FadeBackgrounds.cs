@@ -32,7 +32,7 @@ public class FadeBackgrounds : MonoBehaviour {
 		// Next score threshold; with the default 25 it fires at 25, 50, 75 and so on.
 		mF_ScoreSum = mF_ScoreTrigger;
 		
-		IngameManager.OnChangeDayNightFade += new IngameManager.ChangeDayNightFade (ActivateFade);
+		IngameManager.OnChangeDayNightFade += ActivateFade;
 		IngameManager.OnGameOverEvents += OnGameOver;
 		Singleton<IngameManager>.GetInstance().OnPlayAgain += OnPlayAgain;
 

@@ -99,7 +99,6 @@ public class Fruits : GameEntity {
 			mGO_Blur.SetActive (false);
 			// Rides 0.5 units above the ramp hit point and rolls by RotationVector each frame.
 			final_Ypos = info.point.y +0.5f;
-			Vector3 projectedPos = new Vector3 (0, info.point.y, 0);
 			tempPos.x = transform.position.x + (MovementVector * Time.deltaTime);
 			
 			tempPos.y = final_Ypos;

@@ -173,9 +173,7 @@ public class GameManager : Singleton<GameManager> {
 			return;
 		}
 
-		System.Object obj = Json.Deserialize (data) ;
-		
-		Dictionary<string, object> dict = obj as Dictionary<string, object>;
+		Dictionary<string, object> dict = Json.Deserialize (data) as Dictionary<string, object>;
 		
 		System.Object value = null;
 
@@ -217,9 +215,7 @@ public class GameManager : Singleton<GameManager> {
 		dict.Add                ("Ramp", rampKey);
 		dict.Add                ("Audio", Audio.ToString ());
 		
-		System.Object obj = dict;
-		
-		string data = Json.Serialize (obj);
+		string data = Json.Serialize (dict);
 		
 		PlayerPrefs.SetString ("gData", data);
 	}
@@ -257,18 +253,12 @@ public class GameManager : Singleton<GameManager> {
 
 
 		
-		System.Object obj = Json.Deserialize (data);
-		
-		Dictionary<string, object> dict = obj as Dictionary<string, object>;
-		
-		System.Object value = null;
+		Dictionary<string, object> dict = Json.Deserialize (data) as Dictionary<string, object>;
 		
 		
 		foreach(KeyValuePair<string, object> kvp in dict) {
 			string key = kvp.Key;
-			System.Object itemValue =  kvp.Value;
-
-			string boolvalue = itemValue.ToString ().ToLower ();
+			string boolvalue = kvp.Value.ToString ().ToLower ();
 			bool lock_ = false;
 			if (boolvalue == "true") {
 				lock_ = true;
@@ -291,9 +281,7 @@ public class GameManager : Singleton<GameManager> {
 			dict.Add(kvp.Key, kvp.Value.ToString().ToLower());	
 		}
 		
-		System.Object obj = dict;
-		
-		string data = Json.Serialize(obj);
+		string data = Json.Serialize(dict);
 		
 		PlayerPrefs.SetString("Items", data);	
 	}

@@ -244,8 +244,6 @@ public class LoseWindow : WindowBase {
 		var path = Application.persistentDataPath + "/loseTexture.png" ;
 		System.IO.File.WriteAllBytes(path, bytes);
 
-		var localPath = "loseTexture.png";
-
 		string mensaje = "Hey, Wobble Wobble 2 it's a pretty cool game! Can you beat my score?\n";
 
 		_TAG_ShareTextWithImage(path, mensaje);
