@@ -149,7 +149,7 @@ public class EntityManager : Singleton<EntityManager> {
 		
 		// A delivery is still pending, so the queue is re-sorted to put the soonest message at
 		// index 0.
-		if(IsInvoking("DispatchedMesasge"))
+		if(IsInvoking("DispatchedMessage"))
 		{
 			ArrangeQueue(newMSG);
 		}
@@ -157,14 +157,14 @@ public class EntityManager : Singleton<EntityManager> {
 		{
 			mL_MSG_QUEUE.Add(newMSG);
 		}
-		Invoke("DispatchedMesasge",delay);
+		Invoke("DispatchedMessage",delay);
 	}
 	
 	/// <summary>
 	/// Sends the head message to every active entity in the receiver group. The head is removed
 	/// even when that group is unknown.
 	/// </summary>
-	void DispatchedMesasge()
+	void DispatchedMessage()
 	{
 		MSG_INFO msg = mL_MSG_QUEUE[0];
 		if(mD_Entities.ContainsKey(msg.receivers))

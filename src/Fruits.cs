@@ -130,7 +130,7 @@ public class Fruits : GameEntity {
 		transform.position = tempPos;
 	}
 
-	private void DrawDebugDray(){
+	private void DrawDebugRay(){
 		Debug.DrawRay(transform.position, -Vector3.up * RayLenght , Color.blue);
 	}
 

@@ -259,14 +259,14 @@ public class GameManager : Singleton<GameManager> {
 		foreach(KeyValuePair<string, object> kvp in dict) {
 			string key = kvp.Key;
 			string boolvalue = kvp.Value.ToString ().ToLower ();
-			bool lock_ = false;
+			bool unlocked = false;
 			if (boolvalue == "true") {
-				lock_ = true;
+				unlocked = true;
 			} 
 
 
 			
-			mD_UnlockedItems.Add(key, lock_);
+			mD_UnlockedItems.Add(key, unlocked);
 		}
 			
 
@@ -376,11 +376,11 @@ public class GameManager : Singleton<GameManager> {
 			Social.localUser.Authenticate (AuthenticateCB);
 		}else{
 			postScoreW = false;
-			string SCoreID = IOS_SensorLeaderboardID;
+			string scoreID = IOS_SensorLeaderboardID;
 			if(Singleton<IngameManager>.GetInstance().myInput == INPUT_TYPE.TOUCH){
-				SCoreID = IOS_TouchLeaderboardID;
+				scoreID = IOS_TouchLeaderboardID;
 			}
-			Social.ReportScore (score, SCoreID, ScoreCB);
+			Social.ReportScore (score, scoreID, ScoreCB);
 		}
 	}
 	
@@ -400,13 +400,13 @@ public class GameManager : Singleton<GameManager> {
 			Social.localUser.Authenticate (AuthenticateCB);
 		}else{
 			getScoreW = false;
-			string SCoreID = IOS_SensorLeaderboardID;
+			string scoreID = IOS_SensorLeaderboardID;
 			if(Singleton<IngameManager>.GetInstance().myInput == INPUT_TYPE.TOUCH){
-				SCoreID = IOS_TouchLeaderboardID;
+				scoreID = IOS_TouchLeaderboardID;
 			}
 			
 			
-			Social.LoadScores(SCoreID, GetScoresCB);
+			Social.LoadScores(scoreID, GetScoresCB);
 		}
 	}
 	

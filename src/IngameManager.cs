@@ -83,9 +83,9 @@ public class IngameManager : Singleton<IngameManager> {
 		float perp = mass * Mathf.Cos(rad);
 		float normal = perp;
 		float finalFriction = enemy.mF_Friction * normal;
-		float palyernew = par - finalFriction;
+		float playerNew = par - finalFriction;
 		
-		palyernew = palyernew / player.mF_Mass;
+		playerNew = playerNew / player.mF_Mass;
 		
 		
 		float enemyRot = enemy.transform.localEulerAngles.z;
@@ -102,10 +102,10 @@ public class IngameManager : Singleton<IngameManager> {
 		// The sign of the push depends on whether the ramp is steeper or shallower than the given
 		// angle.
 		if(enemyRot - angle < 0 ){
-			palyernew = -Mathf.Abs(palyernew);
+			playerNew = -Mathf.Abs(playerNew);
 			Debug.Log("Final Movement LEFT");
 		}else{
-			palyernew = Mathf.Abs(palyernew);
+			playerNew = Mathf.Abs(playerNew);
 			Debug.Log ("Final Movement RIGHT" );
 		}
 		
@@ -114,11 +114,11 @@ public class IngameManager : Singleton<IngameManager> {
 		{
 			if(Random.Range(0,1000)%2==0)
 			{
-				player.AddSpeed(palyernew);
+				player.AddSpeed(playerNew);
 			}
 			else
 			{
-				player.AddSpeed(-palyernew);
+				player.AddSpeed(-playerNew);
 			}
 			
 			Debug.Log("playernew=");
@@ -126,7 +126,7 @@ public class IngameManager : Singleton<IngameManager> {
 		}
 		else
 		{
-			player.AddSpeed(palyernew);
+			player.AddSpeed(playerNew);
 		}
 	}
 	

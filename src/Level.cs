@@ -72,7 +72,7 @@ public class Level : MonoBehaviour {
 		
 		if (lockLevelS.activeInHierarchy)
 		{
-			winPre.LevelSelectionAcceration (LevelID, Points, Value);
+			winPre.LevelSelectionAcceleration (LevelID, Points, Value);
 			Singleton<WindowManager>.GetInstance().HideWindow (WINDOWSTYPES.LEVELACCELERATION);
 		}
 		

@@ -148,7 +148,7 @@ public class PregameWindow : WindowBase {
 		print (TValue);
 	}
 
-	public void LevelSelectionAcceration(int levelId,int Points,string Value)
+	public void LevelSelectionAcceleration(int levelId,int Points,string Value)
 	{
 		Singleton<WindowManager>.GetInstance ().ShowWindow (WINDOWSTYPES.ACCELERATION);
 		GameWindow.Levelpoint = Points;

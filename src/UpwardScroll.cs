@@ -143,10 +143,9 @@ public class UpwardScroll : MonoBehaviour
                 TouchDragPos = Vector3.one * 200f;
                 deltaPos = Vector3.one * 200f;
 
-                // The helper's centered value is used as the y target even though the variable is
-                // named for x, and x is forced to 0.
-                float target_x = myWin.mC_ActiveHelperScroll.CenteredPosition;
-                Vector3 target = new Vector3(0f, target_x, 0f);
+                // The helper's centered value is the y target, and x is forced to 0.
+                float target_y = myWin.mC_ActiveHelperScroll.CenteredPosition;
+                Vector3 target = new Vector3(0f, target_y, 0f);
 
                 //SET THE TWEEN , ROUND MOVEMENT
                 UpwardTween.from = UpwardTween.transform.localPosition;

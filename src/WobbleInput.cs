@@ -77,16 +77,16 @@ public class WobbleInput : MonoBehaviour {
 		{
 		// With several fingers down, the last touch in the array decides both the state and the
 		// position for this frame.
-		foreach (Touch toch in Input.touches){            	
-			if (toch.phase == TouchPhase.Began){
-			    InputPosition = toch.position;
+		foreach (Touch touch in Input.touches){            	
+			if (touch.phase == TouchPhase.Began){
+			    InputPosition = touch.position;
 				UserBehavior = UserAction.UA_TOUCHED;
 			}else{
-				if (toch.phase == TouchPhase.Stationary || toch.phase == TouchPhase.Moved){
-				InputPosition = toch.position;
+				if (touch.phase == TouchPhase.Stationary || touch.phase == TouchPhase.Moved){
+				InputPosition = touch.position;
 					UserBehavior = UserAction.UA_DRAGGED;
 				}else{
-					if (toch.phase == TouchPhase.Ended || toch.phase == TouchPhase.Canceled){
+					if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled){
 					UserBehavior = UserAction.UA_DROPED;
 					}}
 		}
